@@ -47,7 +47,7 @@ namespace UnityEngine
 			foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Call(method, value);
 		}
 		public string Path => transform.parent ? transform.parent.gameObject.Path + "/" + name : name;
-		static IEnumerable<GameObject> Live => Engine.objects.Where(o => o).ToList();
+		static IEnumerable<GameObject> Live => Engine.objects.Where(o => o);
 		public static GameObject Find(string path) => Live.FirstOrDefault(o => o.Path == path);
 		public static GameObject FindWithTag(string tag) => Live.FirstOrDefault(o => o.tag == tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
@@ -66,7 +66,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool started;
 		public void Invoke(string method, float seconds) => Engine.invokes.Add((this, method, Engine.time + seconds));
 		internal void Call(string method, object value = null) =>
 			GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -134,7 +134,7 @@ namespace UnityEngine
 			List<MonoBehaviour> fresh;
 			while ((fresh = Scripts().Where(b => !b.started).ToList()).Count > 0)
 			{
-				foreach (var b in fresh.Where(b => !b.awoken)) { b.awoken = true; b.Call("Awake"); }
+				foreach (var b in fresh) b.Call("Awake");
 				foreach (var b in fresh.Where(b => b)) { b.started = true; b.Call("Start"); }
 			}
 			foreach (var b in Scripts()) if (b) b.Call("Update");
