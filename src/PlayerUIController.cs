@@ -227,6 +227,7 @@ public class PlayerUIController : MonoBehaviour
 	{
 		// The help dialog froze time, so time must run again before it can slide out.
 		Time.timeScale=1;
+		CancelInvoke("CallWhenItweenFinish");
 		DialogTween(dia_help,Utils.getX(-300),false);
 
 		foreach(GameObject g in hideInHelp)
@@ -257,6 +258,7 @@ public class PlayerUIController : MonoBehaviour
 	{
 
 		Time.timeScale=1;
+		CancelInvoke("CallWhenItweenFinish");
 
 		isGamePaused=false;
 		AudioListener.volume=1-AudioListener.volume;

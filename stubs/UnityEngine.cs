@@ -68,6 +68,7 @@ namespace UnityEngine
 	{
 		internal bool started;
 		public void Invoke(string method, float seconds) => Engine.invokes.Add((this, method, Engine.time + seconds));
+		public void CancelInvoke(string method) => Engine.invokes.RemoveAll(i => i.script == this && i.method == method);
 		internal void Call(string method, object value = null) =>
 			GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				?.Invoke(this, value == null ? null : new[] { value });

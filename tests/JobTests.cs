@@ -44,6 +44,10 @@ public class JobTests
 		Assert.False(Get<Rigidbody>("Tank").isKinematic);
 		Frames(10);
 		Assert.Equal(-300, X("Dialog_Help"), 3);
+		Load(2);
+		Send("ButtonOK");
+		Frames(12);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
@@ -107,6 +111,11 @@ public class JobTests
 		Assert.True(Time.timeScale == 1 && AudioListener.volume == 1 && Open("UIGamePlayCanvas/Controls"));
 		Frames(10);
 		Assert.Equal(-300, X("Dialog_Paused"), 3);
+		Send("ButtonPaused");
+		Frames(3);
+		Send("ButtonResume");
+		Frames(12);
+		Assert.Equal(1, Time.timeScale);
 		Load(3);
 		Send("ButtonPaused");
 		Send("ButtonResume");
