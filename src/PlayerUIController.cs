@@ -87,7 +87,7 @@ public class PlayerUIController : MonoBehaviour
 		levelTime=150;
 		timeLeft=levelTime;
 		diaInitialPos=dia_paused.transform.position.x-2;
-		parentAll=GameObject.FindGameObjectWithTag("PlayerUI").gameObject;
+		parentAll=GameObject.FindGameObjectWithTag("PlayerUI");
 
 
 	
@@ -366,7 +366,7 @@ public class PlayerUIController : MonoBehaviour
 
 		foreach(GameObject g in hideInPaused)
 		{
-		g.gameObject.SetActive(a);
+		g.SetActive(a);
 		}
 	}
 }

@@ -37,13 +37,13 @@ public class VehicleSwitch : MonoBehaviour
 		{
 			if(vCount < vehicles.Length-1)
 			{
-				parkings[vCount].gameObject.SetActive(false);
+				parkings[vCount].SetActive(false);
 				vehicles[vCount].GetComponent<RCCCarControllerV2>().enabled=false;				
 				
 				vCount ++;
 				Debug.Log(vCount);
 				
-				parkings[vCount].gameObject.SetActive(true);
+				parkings[vCount].SetActive(true);
 				GetComponent<RCCCarCamera>().playerCar=vehicles[vCount].transform;
 		
 			

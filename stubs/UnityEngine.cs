@@ -26,7 +26,6 @@ namespace UnityEngine
 		public bool activeSelf = true;
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
-		public GameObject gameObject => this;
 
 		public GameObject(string name)
 		{
