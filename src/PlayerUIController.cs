@@ -105,8 +105,7 @@ public class PlayerUIController : MonoBehaviour
 			// level fails on the next frame.
 			if(energyBar.valueCurrent!=0)
 			{
-				float t=0;
-				t=timeLeft/levelTime*100;
+				float t=timeLeft/levelTime*100;
 				timeLeft-= Time.deltaTime;
 				energyBar.valueCurrent=(int)t;
 			}
