@@ -105,9 +105,9 @@ public class PlayerUIController : MonoBehaviour
 			// level fails on the next frame.
 			if(energyBar.valueCurrent!=0)
 			{
-				float t=timeLeft/levelTime*100;
+				float percent=timeLeft/levelTime*100;
 				timeLeft-= Time.deltaTime;
-				energyBar.valueCurrent=(int)t;
+				energyBar.valueCurrent=(int)percent;
 			}
 			else
 			{
@@ -356,16 +356,16 @@ public class PlayerUIController : MonoBehaviour
 	/// <summary>
 	/// true shows the gameplay objects. bgImage always takes the opposite state.
 	/// </summary>
-	public void HideInPaused(bool a)
+	public void HideInPaused(bool show)
 	{	
 		if(isPlaneScene)
 		{
-			bgImage.SetActive(!a);
+			bgImage.SetActive(!show);
 		}
 
 		foreach(GameObject g in hideInPaused)
 		{
-		g.SetActive(a);
+		g.SetActive(show);
 		}
 	}
 }
